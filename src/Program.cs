@@ -44,9 +44,8 @@ namespace TehModAPI_Installer
                 {
                     // The source path is relative to the current working directory. The target
                     // keeps the same relative path, so the Content images land in the game's
-                    // Content folder. Without an overwrite flag, File.Copy throws if the target
-                    // already exists.
-                    File.Copy(file, terraria_folder + file);
+                    // Content folder.
+                    File.Copy(file, terraria_folder + file, true);
                                         
                     Console.ForegroundColor = ConsoleColor.Green;
                     Console.WriteLine("Finished.");

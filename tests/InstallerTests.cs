@@ -47,14 +47,17 @@ namespace TehModAPI_Installer.Tests
         }
 
         [Fact]
-        public void InstallsEachFile()
+        public void InstallsEachFileAgainOverAnEarlierInstall()
         {
-            Write("first");
-            string output = Run();
-            foreach (string file in files)
+            foreach (string version in new[] { "first", "second" })
             {
-                Assert.Contains("Installing \"" + file.Replace('/', '\\') + "\"... Finished.\n", output);
-                Assert.Equal("first of " + file, File.ReadAllText(terraria + file));
+                Write(version);
+                string output = Run();
+                foreach (string file in files)
+                {
+                    Assert.Contains("Installing \"" + file.Replace('/', '\\') + "\"... Finished.\n", output);
+                    Assert.Equal(version + " of " + file, File.ReadAllText(terraria + file));
+                }
             }
         }
 
